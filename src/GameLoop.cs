@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class GameLoop : AlrorioSingleton<GameLoop>
+{
+    private bool _playing;    
+
+    private void Update() {
+	    // RoundTime is in milliseconds, so frame seconds are scaled by 1000; e.g. a 0.016 s frame
+	    // subtracts 16.
+	    AlrorioSingleton<GameManager>.I.RoundTime -= Time.deltaTime * 1000;
+
+	    if (AlrorioSingleton<GameManager>.I.RoundTime <= 0) {
+	        AlrorioSingleton<GameManager>.I.ShowPostRoundScreen();
+            // Cleared before disabling so OnDisable treats the round end as finished, not as a
+            // pause.
+            _playing = false;
+	        enabled = false;
+	    }
+
+        CheckPause();
+    }
+
+    private void CheckPause() {
+        if (Input.GetKeyDown(KeyCode.P) || Input.GetKeyDown(KeyCode.Escape)) {
+            // Disabling this loop is the pause: OnDisable freezes time and shows the pause menu.
+            enabled = !enabled;
+        }
+    }
+
+    private void OnEnable() {
+        AlrorioSingleton<GuiManager>.I.FadeManyOut(
+                GuiALRORIO<PTitle>.PT, GuiALRORIO<PPauseMenu>.PT, GuiALRORIO<PBlack>.PT);
+
+        AlrorioSingleton<GuiManager>.I.FadeManyIn(
+            GuiALRORIO<PHud>.PT, GuiALRORIO<PHints>.PT);
+
+	    Time.timeScale = 1;
+        _playing = true;
+    }
+    private void OnDisable() {
+        if(_playing) {
+	        Time.timeScale = 0;
+
+            AlrorioSingleton<GuiManager>.I.FadeManyIn(
+                GuiALRORIO<PPauseMenu>.PT, GuiALRORIO<PBlack>.PT);
+
+            AlrorioSingleton<GuiManager>.I.FadeManyOut(
+                GuiALRORIO<PMenu>.PT, GuiALRORIO<PHud>.PT, GuiALRORIO<PHints>.PT);
+        
+            // The overlay is 90% opaque so the paused scene stays faintly visible.
+            AlrorioSingleton<PBlack>.I.BlackSprite.color = PBlack.DarkGreyTransparent;
+	    }
+    }
+}

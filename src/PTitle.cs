@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/*-- CLASS ------------------------------------------------------------------ */
+#region CLASS
+public class PTitle : GuiALRORIO<PTitle>
+{
+}
+#endregion

@@ -1,0 +1,28 @@
+using System.Collections;
+using UnityEngine;
+
+public class PuInvulnerable : PowerUp
+{
+	public PuInvulnerable ()
+		: base (Color.blue, 3)
+	{
+		// Constructing one clears the static flag, even while another invulnerability is running.
+		Invulnerable = false;
+	}
+
+	public static bool Invulnerable { get; private set; }
+
+	protected override IEnumerator CR_Run ()
+	{
+		Invulnerable = true;
+		// Lasts 10 seconds and clears the current damage at the start.
+		ScoreManager.I.Damages = 0;
+		yield return new WaitForSeconds (10);
+		Undo ();
+	}
+
+	protected override void Undo ()
+	{
+		Invulnerable = false;
+	}
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using System;					// Ex: Math, Random
+
+/*-- CLASS ------------------------------------------------------------------ */
+#region CLASS
+public class ScoreManager : AlrorioSingleton<ScoreManager>
+{
+	float _cnt;
+	float _damages;
+
+	public ScoreHandle OnScoreChange;
+	public ScoreHandle OnDamagesChange;
+
+	public delegate void ScoreHandle (float before, float added);
+
+	public float DamagesTotal;
+	public int PowerupTimes;
+	public int CrashTimes;
+	public int ParkTimes;
+	
+	public float Cnt
+	{
+		get { return _cnt; }
+		// Listeners receive the old value and the difference, never the new value.
+		set
+		{
+			var before = _cnt;
+			var added = value - _cnt;
+
+			_cnt = value;
+			if (OnScoreChange != null) OnScoreChange (before, added);
+		}
+	}
+
+	public float Damages
+	{
+		get { return _damages; }
+		set
+		{
+			var before = _damages;
+			var added = value - _damages;
+
+			// Lowering Damages also lowers DamagesTotal, because the difference is negative.
+			DamagesTotal += added;
+
+			_damages = value;
+			if (OnDamagesChange != null) OnDamagesChange (before, added);
+		}
+	}
+
+	public void Reset ()
+	{
+		// The backing fields are reset directly, so no change events fire.
+		_cnt = 0;
+		_damages = 0;
+
+		CrashTimes = 0;
+		ParkTimes = 0;
+		PowerupTimes = 0;
+		DamagesTotal = 0;
+	}
+}
+#endregion
