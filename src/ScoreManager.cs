@@ -40,8 +40,8 @@ public class ScoreManager : AlrorioSingleton<ScoreManager>
 			var before = _damages;
 			var added = value - _damages;
 
-			// Lowering Damages also lowers DamagesTotal, because the difference is negative.
-			DamagesTotal += added;
+			// Only damage done adds to DamagesTotal; resetting Damages takes nothing off it.
+			if (added > 0) DamagesTotal += added;
 
 			_damages = value;
 			if (OnDamagesChange != null) OnDamagesChange (before, added);
