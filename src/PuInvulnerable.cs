@@ -6,8 +6,6 @@ public class PuInvulnerable : PowerUp
 	public PuInvulnerable ()
 		: base (Color.blue, 3)
 	{
-		// Constructing one clears the static flag, even while another invulnerability is running.
-		Invulnerable = false;
 	}
 
 	public static bool Invulnerable { get; private set; }
