@@ -9,9 +9,8 @@ public class PuHalfCars : PowerUp
 	protected override IEnumerator CR_Run ()
 	{
 		VehicleSorter.I.CarsCutHalf ();
-		// Undo runs at once and again on end, so the halving lasts less than a frame.
-		Undo ();
-		yield break;
+		// The halving lasts 10 seconds; OnEnd, or a forced stop at round end, undoes it.
+		yield return new WaitForSeconds (10);
 	}
 
 	protected override void Undo ()
