@@ -57,8 +57,8 @@ public class UIPlaySound : MonoBehaviour
 		// silent.
 		if (enabled)
 		{
-			if (isOver && (trigger == Trigger.OnMouseOver)) NGUITools.PlaySound(audioClip, volume, pitch);
-			if (!isOver && (trigger == Trigger.OnMouseOut)) NGUITools.PlaySound(audioClip, volume, pitch);
+			if (isOver && (trigger == Trigger.OnMouseOver)) NGUITools.PlaySound(audioClip, Xvolume, pitch);
+			if (!isOver && (trigger == Trigger.OnMouseOut)) NGUITools.PlaySound(audioClip, Xvolume, pitch);
 		}
 	}
 
@@ -66,8 +66,8 @@ public class UIPlaySound : MonoBehaviour
 	{
 		if (enabled)
 		{
-			if (isPressed && (trigger == Trigger.OnPress)) NGUITools.PlaySound(audioClip, volume, pitch);
-			if (!isPressed && (trigger == Trigger.OnRelease)) NGUITools.PlaySound(audioClip, volume, pitch);
+			if (isPressed && (trigger == Trigger.OnPress)) NGUITools.PlaySound(audioClip, Xvolume, pitch);
+			if (!isPressed && (trigger == Trigger.OnRelease)) NGUITools.PlaySound(audioClip, Xvolume, pitch);
 		}
 	}
 
@@ -75,7 +75,7 @@ public class UIPlaySound : MonoBehaviour
 	{
 		if (enabled && trigger == Trigger.OnClick)
 		{
-			NGUITools.PlaySound(audioClip, volume, pitch);
+			NGUITools.PlaySound(audioClip, Xvolume, pitch);
 		}
 	}
 }
