@@ -50,9 +50,9 @@ public class ScoreManager : AlrorioSingleton<ScoreManager>
 
 	public void Reset ()
 	{
-		// The backing fields are reset directly, so no change events fire.
-		_cnt = 0;
-		_damages = 0;
+		// Reset through the properties, so the HUD hears of it.
+		Cnt = 0;
+		Damages = 0;
 
 		CrashTimes = 0;
 		ParkTimes = 0;
