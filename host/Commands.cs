@@ -71,11 +71,13 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// The named object, unless it is missing or inside a panel at alpha 0, and so not on screen.
+	/// The object of that name, or else the one holding the script of that name, unless it is
+	/// inside a panel at alpha 0, and so not on screen.
 	/// </summary>
 	private static GameObject OnScreen (string name)
 	{
-		var target = GameObject.Find (name);
+		var target = GameObject.Find (name) ?? Object.FindObjectsOfType (typeof (MonoBehaviour))
+			.Where (s => s.GetType ().Name == name).Select (s => ((Component) s).gameObject).FirstOrDefault ();
 		for (var t = target == null ? null : target.transform; t != null; t = t.parent)
 		{
 			var panel = t.GetComponent<UIPanel> ();

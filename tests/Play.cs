@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -55,6 +57,25 @@ public abstract class Play : IDisposable
 	protected static float Alpha<T> () where T : GuiALRORIO<T>
 	{
 		return GuiALRORIO<T>.PT.GetComponent<UIPanel> ().alpha;
+	}
+
+	/// <summary>
+	/// Whether the text is one of PHints' hints of that list, with a name in place of #N#.
+	/// </summary>
+	protected static bool IsHint (string list, string text)
+	{
+		var hints = (string[]) typeof (PHints).GetField (list, BindingFlags.NonPublic | BindingFlags.Instance).GetValue (PHints.I);
+		return hints.Any (h => Regex.IsMatch (text, "^" + Regex.Escape (h).Replace (@"\#N\#", @"\w+") + "$"));
+	}
+
+	/// <summary>
+	/// A fresh data folder holding the bundle "Cars", whose main asset is CarsPrefab.
+	/// </summary>
+	protected static void WriteCarsBundle ()
+	{
+		Application.dataPath = Directory.CreateTempSubdirectory ().FullName;
+		var product = typeof (InstantiateAssetBundle).GetField ("PRODUCT_NAME", BindingFlags.NonPublic | BindingFlags.Static).GetValue (null);
+		File.WriteAllText (Path.Combine (Application.dataPath, product + "Cars.unity3d"), "CarsPrefab\n");
 	}
 
 	/// <summary>
