@@ -363,11 +363,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get { return Children.Count; }
-		}
-
 		public Transform GetChild (int index)
 		{
 			return Children[index];
@@ -521,7 +516,7 @@ namespace UnityEngine
 			Screen.SetResolution (960, 600, false);
 			AudioListener.volume = 1;
 			QualitySettings.SetQualityLevel (0);
-			PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+			PlayerPrefs.FilePath = PlayerPrefs.FilePath; // read again, as at a new start
 			Application.dataPath = Application.DefaultDataPath;
 		}
 	}

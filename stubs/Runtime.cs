@@ -325,12 +325,11 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public bool isKinematic, useGravity = true;
-		public float mass = 1;
 
-		// An impulse changes the velocity at once; nothing moves the body afterwards.
+		// An impulse changes the velocity at once (a mass of 1); nothing moves the body afterwards.
 		public void AddForce (Vector3 force, ForceMode mode)
 		{
-			if (!isKinematic) velocity += force / mass;
+			if (!isKinematic) velocity += force;
 		}
 	}
 
