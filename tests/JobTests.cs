@@ -308,12 +308,8 @@ public class JobTests : Play
 	public void AssetBundle_LoadsFromDataPathOrFailsOverToTheOfflineBackup ()
 	{
 		WriteCarsBundle ();
-		GameObject loaded = null;
-		new InstantiateAssetBundle ("Cars", asset => loaded = asset, null);
-		Do ("wait 1");
-		Assert.Equal ("CarsPrefab", loaded.name);
-		new InstantiateAssetBundle ("Missing", asset => loaded = asset, null);
-		Do ("wait 1");
+		Assert.Equal ("CarsPrefab", LoadBundle ("Cars").name);
+		Assert.Null (LoadBundle ("Missing"));
 		var log = Log ();
 		Assert.Contains ("Asset Bundle not found!", log);
 		Assert.Matches ("Exception: .*Missing.unity3d: offline", log);

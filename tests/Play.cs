@@ -79,6 +79,17 @@ public abstract class Play : IDisposable
 	}
 
 	/// <summary>
+	/// The main asset that InstantiateAssetBundle hands on within a second, or null.
+	/// </summary>
+	protected static GameObject LoadBundle (string assetName)
+	{
+		GameObject loaded = null;
+		new InstantiateAssetBundle (assetName, asset => loaded = asset, null);
+		Do ("wait 1");
+		return loaded;
+	}
+
+	/// <summary>
 	/// What the game has printed since the last call.
 	/// </summary>
 	protected string Log ()

@@ -156,9 +156,6 @@ public class RuleTests : Play
 	public void AssetBundle_NameWithTheExtensionIsNotSuffixedAgain ()
 	{
 		WriteCarsBundle ();
-		GameObject loaded = null;
-		new InstantiateAssetBundle ("Cars.unity3d", asset => loaded = asset, null);
-		Do ("wait 1");
-		Assert.Equal ("CarsPrefab", loaded.name);
+		Assert.Equal ("CarsPrefab", LoadBundle ("Cars.unity3d").name);
 	}
 }
