@@ -105,13 +105,14 @@ public static class Commands
 	public static string Show ()
 	{
 		var text = new StringBuilder ();
-		text.AppendFormat (CultureInfo.InvariantCulture, "-- {0:0.00} s\n", Time.time);
+		text.AppendFormat (CultureInfo.InvariantCulture, "-- {0:0.00} s, screen {1}x{2}{3}\n", Time.time, Screen.width, Screen.height, Screen.fullScreen ? " fullscreen" : "");
 		foreach (UIPanel panel in Object.FindObjectsOfType (typeof (UIPanel)).Where (p => ((UIPanel) p).alpha > 0))
 		{
 			text.AppendFormat (CultureInfo.InvariantCulture, "{0} (alpha {1:0.00})\n", panel.name, panel.alpha);
 			Describe (panel.transform, text);
 		}
-		text.Append ("Car at " + Player.I.ThisT.position + " in " + Player.I.CarColor + ", target at " + TargetSpot.I.ThisT.position + "\n");
+		text.AppendFormat (CultureInfo.InvariantCulture, "Car at {0} in {1} steering {2:0.00}, target at ", Player.I.ThisT.position, Player.I.CarColor, Player.I.CControl.steerInput);
+		text.Append (TargetSpot.I.ThisT.position + "\n");
 		var pickup = PowerUpCollider.I;
 		text.Append (pickup.enabled ? "Pickup " + pickup.ThisRen.material.color + " at " + pickup.ThisT.position + "\n" : "Pickup hidden\n");
 		var cars = VehicleSorter.I.VehiclesT;
