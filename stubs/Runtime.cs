@@ -287,7 +287,7 @@ namespace UnityEngine
 		public void Play ()
 		{
 			Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "Sound: {0} (volume {1:0.##}, pitch {2:0.##})",
-				clip == null ? "nothing" : clip.name, volume, pitch));
+				clip == null ? "nothing" : clip.name, volume * AudioListener.volume, pitch));
 		}
 	}
 

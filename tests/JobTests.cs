@@ -224,6 +224,8 @@ public class JobTests : Play
 		Do ("wait 0.1", "slider VolumeSlider 0.5", "slider QualitySlider 0.4");
 		Assert.Equal (new[] { "50", "3" }, new[] { Text ("VolumeSliderLabel"), Text ("QualitySliderLabel") });
 		Assert.Equal (0.5f, AudioListener.volume);
+		Do ("send PlayButton OnClick");
+		Assert.Contains ("Sound: click (volume 0.5,", Log ());
 		Assert.Equal (2, QualitySettings.GetQualityLevel ());
 		Scene.Load ();
 		Do ("wait 0.1");
