@@ -83,6 +83,7 @@ public class Player : AlrorioSingleton<Player>
 		CamPositionT.localEulerAngles = Vector3.zero;
 		// Fly-cam time is refilled, and setting InFlyCam also moves the camera back to the car.
 		FlyCamTime = MAX_FLY_CAM_TIME;
+		PHud.I.UpdateFlyCamSlider ();
 		InFlyCam = false;
 	}
 

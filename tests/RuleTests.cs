@@ -50,8 +50,9 @@ public class RuleTests : Play
 	public void Restart_ClearsTheHudForTheNewCountdown ()
 	{
 		ToRound ();
-		Do ("park", "hit 11 2", "key P", "send PPauseMenu Restart", "wait 0.5");
+		Do ("park", "hit 11 2", "key LeftShift", "wait 8", "key P", "send PPauseMenu Restart", "wait 0.5");
 		Assert.Equal (new[] { "0.00", "$0.00", "1000.00" }, new[] { Text ("ScoreLabel"), Text ("DamagesLabel"), Text ("ThisParkLabel") });
+		Assert.Equal (1, GameObject.Find ("FlyCamTimeSlider").GetComponent<UISlider> ().value);
 	}
 
 	/// <summary>
