@@ -49,7 +49,7 @@ public static class Scene
 		var flyPosition = Child ("CamFlyPosition", playerObject).transform;
 		flyPosition.localPosition = new Vector3 (0, 20, 0);
 		Set (player, "_camFlyPositionT", flyPosition);
-		Child ("Body", playerObject).AddComponent<Renderer> ().materials = new[] { new Material (), new Material () };
+		Child ("Body", playerObject).AddComponent<Renderer> ().materials = new[] { new Material (), new Material () { color = new Color (0.9f, 0.1f, 0.1f) } };
 		var arrow = Child ("Arrow", playerObject);
 		arrow.transform.localPosition = new Vector3 (0, 2, 0);
 		arrow.AddComponent<ArrowPointer> ();

@@ -49,6 +49,7 @@ public class JobTests : Play
 	public void Customization_CarAtStartCameraOrbitsSlidersRecolourRepairBounces ()
 	{
 		ToCustomization ();
+		Assert.Equal ("RGBA(0.90, 0.10, 0.10, 1.00)", Player.I.CarColor.ToString ());
 		var spaces = VehicleSorter.I.ThisT.Cast<Transform> ().Select (s => s.position).ToList ();
 		Assert.All (VehicleSorter.I.VehiclesT, car => Assert.Contains (car.position, spaces));
 		Assert.Equal (GameStartPlayerPosition.I.ThisT.position, Player.I.ThisT.position);
