@@ -17,6 +17,7 @@ public static class Commands
 	{
 		var words = line.Split (new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
+		Action physics = null;
 		switch (words[0])
 		{
 			case "wait":
@@ -51,18 +52,22 @@ public static class Commands
 				break;
 			case "hit":
 				var obstacle = new GameObject ("Obstacle") { layer = (int) Number (words[1]) };
-				Player.I.gameObject.SendMessage ("OnCollisionEnter", new Collision (obstacle.AddComponent<Collider> (), new Vector3 (0, 0, Number (words[2]))));
-				Object.Destroy (obstacle);
+				var collision = new Collision (obstacle.AddComponent<Collider> (), new Vector3 (0, 0, Number (words[2])));
+				physics = () =>
+				{
+					Player.I.gameObject.SendMessage ("OnCollisionEnter", collision);
+					Object.Destroy (obstacle);
+				};
 				break;
 			case "pickup":
-				if (PowerUpCollider.I.collider.enabled) PowerUpCollider.I.gameObject.SendMessage ("OnTriggerEnter", Player.I.collider);
+				if (PowerUpCollider.I.collider.enabled) physics = () => PowerUpCollider.I.gameObject.SendMessage ("OnTriggerEnter", Player.I.collider);
 				else Console.WriteLine ("The pickup is not there.");
 				break;
 			default:
 				Console.WriteLine ("Unknown command: " + words[0]);
 				return;
 		}
-		Engine.Frame (FRAME);
+		Engine.Frame (FRAME, physics);
 	}
 
 	private static float Number (string text)

@@ -477,10 +477,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: time advances, due Starts run, then Updates, resumed coroutines and the
-		/// end-of-frame ones.
+		/// One frame: time advances, due Starts run, then the physics step's messages, if any,
+		/// then Updates, resumed coroutines and the end-of-frame ones.
 		/// </summary>
-		public static void Frame (float seconds = 1f / 60)
+		public static void Frame (float seconds = 1f / 60, Action physics = null)
 		{
 			Time.Advance (seconds);
 			Input.NextFrame ();
@@ -492,6 +492,7 @@ namespace UnityEngine
 						script._started = true;
 						script.Send ("Start");
 					}
+			if (physics != null) physics ();
 			foreach (var script in Scripts ())
 				if (script.Running && script._started) script.Send ("Update");
 			Resume (false);
