@@ -48,7 +48,8 @@ public static class Commands
 				Place (new Vector3 (Number (words[1]), 0, Number (words[2])), Quaternion.Euler (0, words.Length > 3 ? Number (words[3]) : 0, 0));
 				break;
 			case "park":
-				Place (VehicleSorter.I.ParkingPositionT.position, VehicleSorter.I.ParkingPositionT.rotation);
+				if (VehicleSorter.I.ParkingPositionT == null) Console.WriteLine ("There is no target space yet.");
+				else Place (VehicleSorter.I.ParkingPositionT.position, VehicleSorter.I.ParkingPositionT.rotation);
 				break;
 			case "hit":
 				var obstacle = new GameObject ("Obstacle") { layer = (int) Number (words[1]) };
