@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class GameLoop : AlrorioSingleton<GameLoop>
@@ -49,6 +50,19 @@ public class GameLoop : AlrorioSingleton<GameLoop>
         
             // The overlay is 90% opaque so the paused scene stays faintly visible.
             AlrorioSingleton<PBlack>.I.BlackSprite.color = PBlack.DarkGreyTransparent;
+            StartCoroutine(CR_CheckResume());
 	    }
+    }
+
+    /// <summary>
+    /// Update does not run while the loop is disabled, so while paused this reads the pause key
+    /// that resumes the round. Restart and Quit restore the time scale, which ends it.
+    /// </summary>
+    private IEnumerator CR_CheckResume() {
+        yield return null;
+        while (!enabled && Time.timeScale == 0) {
+            CheckPause();
+            yield return null;
+        }
     }
 }

@@ -197,6 +197,8 @@ public class JobTests : Play
 		Assert.Equal (time, GameManager.I.RoundTime);
 		Do ("send PPauseMenu Resume", "wait 1");
 		Assert.True (GameManager.I.RoundTime < time);
+		Do ("key P", "key P", "wait 0.5");
+		Assert.Equal (new[] { 1f, 0f }, new[] { Time.timeScale, Alpha<PPauseMenu> () });
 		Do ("key Escape", "send PPauseMenu Quit", "wait 0.5");
 		Assert.Equal (1, Alpha<PPostRound> ());
 	}
