@@ -46,6 +46,10 @@ public abstract class PowerUp
 	private void OnEnd ()
 	{
 		Debug.Log ("Powerup End: " + GetType ());
+		// Power-ups of one type share the particle system and the effect, so the last one of
+		// them running to end stops both.
+		if (PowerUpManager.I.RunningPowerUps.Exists (p => p._particleSystem == _particleSystem && BCManager.BcIsRunning (p.bcPowerupTimer)))
+			return;
 		_particleSystem.enableEmission = false;
 		Undo ();
 	}

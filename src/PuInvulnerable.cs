@@ -16,7 +16,6 @@ public class PuInvulnerable : PowerUp
 		// Lasts 10 seconds and clears the current damage at the start.
 		ScoreManager.I.Damages = 0;
 		yield return new WaitForSeconds (10);
-		Undo ();
 	}
 
 	protected override void Undo ()

@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public class RuleTests : Play
 {
-	private const int HALF_CARS = 1, INVULNERABLE = 7;
+	private const int HALF_CARS = 1, INVULNERABLE = 10;
 
 	private static int CarsShown ()
 	{
@@ -25,14 +25,12 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void Invulnerability_LastsTenSecondsThoughTheNextPickupIsInvulnerabilityToo ()
+	public void Invulnerability_LastsTenSecondsFromEachOfTwoInvulnerabilityPickups ()
 	{
 		ToRound (INVULNERABLE);
-		Do ("pickup");
-		new PuInvulnerable ();
-		Do ("hit 11 5", "wait 9");
+		Do ("pickup", "hit 11 5", "wait 5", "park", "pickup", "wait 6", "hit 11 5");
 		Assert.Equal (0, ScoreManager.I.Damages);
-		Do ("wait 1.5", "hit 11 5");
+		Do ("wait 5", "hit 11 5");
 		Assert.Equal (600, ScoreManager.I.Damages);
 	}
 
