@@ -31,7 +31,7 @@ public class InstantiateAssetBundle
     }
 
     public float Progress {
-        get { return _www != null && !_www.isDone ? _www.progress : 100; }
+        get { return _www != null && !_www.isDone ? _www.progress : 1; }
     }
 
     /// <summary>
