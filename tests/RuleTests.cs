@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public class RuleTests : Play
 {
-	private const int HALF_CARS = 1, INVULNERABLE = 10;
+	private const int HALF_CARS = 1, INVULNERABLE = 7;
 
 	private static int CarsShown ()
 	{
@@ -25,12 +25,14 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void Invulnerability_LastsTenSecondsFromEachOfTwoInvulnerabilityPickups ()
+	public void Invulnerability_LastsTenSecondsThoughTheNextPickupIsInvulnerabilityToo ()
 	{
 		ToRound (INVULNERABLE);
-		Do ("pickup", "hit 11 5", "wait 5", "park", "pickup", "wait 6", "hit 11 5");
+		Do ("pickup");
+		new PuInvulnerable ();
+		Do ("hit 11 5", "wait 9");
 		Assert.Equal (0, ScoreManager.I.Damages);
-		Do ("wait 5", "hit 11 5");
+		Do ("wait 1.5", "hit 11 5");
 		Assert.Equal (600, ScoreManager.I.Damages);
 	}
 
