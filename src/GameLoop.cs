@@ -8,10 +8,10 @@ public class GameLoop : AlrorioSingleton<GameLoop>
     private void Update() {
 	    // RoundTime is in milliseconds, so frame seconds are scaled by 1000; e.g. a 0.016 s frame
 	    // subtracts 16.
-	    AlrorioSingleton<GameManager>.I.RoundTime -= Time.deltaTime * 1000;
+	    GameManager.I.RoundTime -= Time.deltaTime * 1000;
 
-	    if (AlrorioSingleton<GameManager>.I.RoundTime <= 0) {
-	        AlrorioSingleton<GameManager>.I.ShowPostRoundScreen();
+	    if (GameManager.I.RoundTime <= 0) {
+	        GameManager.I.ShowPostRoundScreen();
             // Cleared before disabling so OnDisable treats the round end as finished, not as a
             // pause.
             _playing = false;
@@ -29,11 +29,11 @@ public class GameLoop : AlrorioSingleton<GameLoop>
     }
 
     private void OnEnable() {
-        AlrorioSingleton<GuiManager>.I.FadeManyOut(
-                GuiALRORIO<PTitle>.PT, GuiALRORIO<PPauseMenu>.PT, GuiALRORIO<PBlack>.PT);
+        GuiManager.I.FadeManyOut(
+                PTitle.PT, PPauseMenu.PT, PBlack.PT);
 
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(
-            GuiALRORIO<PHud>.PT, GuiALRORIO<PHints>.PT);
+        GuiManager.I.FadeManyIn(
+            PHud.PT, PHints.PT);
 
 	    Time.timeScale = 1;
         _playing = true;
@@ -42,14 +42,14 @@ public class GameLoop : AlrorioSingleton<GameLoop>
         if(_playing) {
 	        Time.timeScale = 0;
 
-            AlrorioSingleton<GuiManager>.I.FadeManyIn(
-                GuiALRORIO<PPauseMenu>.PT, GuiALRORIO<PBlack>.PT);
+            GuiManager.I.FadeManyIn(
+                PPauseMenu.PT, PBlack.PT);
 
-            AlrorioSingleton<GuiManager>.I.FadeManyOut(
-                GuiALRORIO<PMenu>.PT, GuiALRORIO<PHud>.PT, GuiALRORIO<PHints>.PT);
+            GuiManager.I.FadeManyOut(
+                PMenu.PT, PHud.PT, PHints.PT);
         
             // The overlay is 90% opaque so the paused scene stays faintly visible.
-            AlrorioSingleton<PBlack>.I.BlackSprite.color = PBlack.DarkGreyTransparent;
+            PBlack.I.BlackSprite.color = PBlack.DarkGreyTransparent;
             StartCoroutine(CR_CheckResume());
 	    }
     }

@@ -43,72 +43,72 @@ public class GameManager : AlrorioSingleton<GameManager>
 
     private void ShowSplashScreen() {
         Debug.Log("ShowSplashScreen");
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(GuiALRORIO<PSplash>.PT, GuiALRORIO<PBlack>.PT, GuiALRORIO<PTitle>.PT, GuiALRORIO<PSettings>.PT);
-        AlrorioSingleton<PBlack>.I.PreloaderSprite.enabled = true;
+        GuiManager.I.FadeManyIn(PSplash.PT, PBlack.PT, PTitle.PT, PSettings.PT);
+        PBlack.I.PreloaderSprite.enabled = true;
     }
 
     public void ShowMenuScreen() {
         Debug.Log("ShowMenuScreen");
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(GuiALRORIO<PTitle>.PT, GuiALRORIO<PMenu>.PT, GuiALRORIO<PBlack>.PT);
-        GuiALRORIO<PSplash>.PT.FadePanelOut(0.3f);
-        AlrorioSingleton<PBlack>.I.PreloaderSprite.enabled = true;
+        GuiManager.I.FadeManyIn(PTitle.PT, PMenu.PT, PBlack.PT);
+        PSplash.PT.FadePanelOut(0.3f);
+        PBlack.I.PreloaderSprite.enabled = true;
     }
 
     public void ShowTutorialScreen() {
         Debug.Log("ShowTutorialScreen");
-        AlrorioSingleton<GuiManager>.I.FadeManyOut(GuiALRORIO<PMenu>.PT, GuiALRORIO<PTitle>.PT);
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(GuiALRORIO<PTutorial>.PT);
-        AlrorioSingleton<PBlack>.I.PreloaderSprite.enabled = false;
+        GuiManager.I.FadeManyOut(PMenu.PT, PTitle.PT);
+        GuiManager.I.FadeManyIn(PTutorial.PT);
+        PBlack.I.PreloaderSprite.enabled = false;
     }
 
     public void ShowCarCustomizationScreen() {
         Debug.Log("ShowCarCustomizationScreen");
-        AlrorioSingleton<VehicleSorter>.I.SortCars();
-        AlrorioSingleton<GuiManager>.I.FadeAllOut();
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(GuiALRORIO<PCarCustomization>.PT, GuiALRORIO<PSettings>.PT);
+        VehicleSorter.I.SortCars();
+        GuiManager.I.FadeAllOut();
+        GuiManager.I.FadeManyIn(PCarCustomization.PT, PSettings.PT);
 
-        AlrorioSingleton<Player>.I.ThisT.position                      = AlrorioSingleton<GameStartPlayerPosition>.I.ThisT.position;
-        AlrorioSingleton<Player>.I.ThisT.rotation                      = AlrorioSingleton<GameStartPlayerPosition>.I.ThisT.rotation;
-        AlrorioSingleton<Player>.I.CControl.steerInput                 = -0.6f;
+        Player.I.ThisT.position                      = GameStartPlayerPosition.I.ThisT.position;
+        Player.I.ThisT.rotation                      = GameStartPlayerPosition.I.ThisT.rotation;
+        Player.I.CControl.steerInput                 = -0.6f;
 
         // The camera is parented under the orbit point and zeroed, so it circles the car while
         // GameStartCamPosition rotates.
-        AlrorioSingleton<CameraManager>.I.ThisT.parent = AlrorioSingleton<GameStartCamPosition>.I.ThisT;
-        AlrorioSingleton<CameraManager>.I.ZeroCam();
-        AlrorioSingleton<GameStartCamPosition>.I.enabled = true;
+        CameraManager.I.ThisT.parent = GameStartCamPosition.I.ThisT;
+        CameraManager.I.ZeroCam();
+        GameStartCamPosition.I.enabled = true;
     }
 
     public void ShowPostRoundScreen() {
         Debug.Log("ShowPostRoundScreen");
-        AlrorioSingleton<GameStartPlayerPosition>.I.enabled = false;
-        AlrorioSingleton<PHints>.I.ShowHints                = false;
-        AlrorioSingleton<GuiManager>.I.FadeAllOut();
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(GuiALRORIO<PPostRound>.PT, GuiALRORIO<PSettings>.PT, GuiALRORIO<PBlack>.PT);
-        AlrorioSingleton<PBlack>.I.BlackSprite.color = PBlack.DarkGreyTransparent;
-	    AlrorioSingleton<PPostRound>.I.UpdateStats();
-	    AlrorioSingleton<PHints>.I.ShowHints          = false;
+        GameStartPlayerPosition.I.enabled = false;
+        PHints.I.ShowHints                = false;
+        GuiManager.I.FadeAllOut();
+        GuiManager.I.FadeManyIn(PPostRound.PT, PSettings.PT, PBlack.PT);
+        PBlack.I.BlackSprite.color = PBlack.DarkGreyTransparent;
+	    PPostRound.I.UpdateStats();
+	    PHints.I.ShowHints          = false;
 	    // Time scale is restored so post-round screens never run with time frozen by a pause.
 	    Time.timeScale                            = 1;
-	    AlrorioSingleton<PowerUpManager>.I.RunPowerUps = false;
-        AlrorioSingleton<Player>.I.enabled            = false;
-        AlrorioSingleton<ParkingChecker>.I.enabled    = false;
-		AlrorioSingleton<CameraManager>.I.Blur      = false;
+	    PowerUpManager.I.RunPowerUps = false;
+        Player.I.enabled            = false;
+        ParkingChecker.I.enabled    = false;
+		CameraManager.I.Blur      = false;
         // The end-round check may never have started, so it is stopped only while running.
         if (BCManager.BcIsRunning(_bcEndRoundCheck))
             _bcEndRoundCheck.Stop();
     }
     public void ShowRoundStartScreen() {
         Debug.Log("ShowRoundStartScreen");
-        AlrorioSingleton<GameStartCamPosition>.I.enabled = false;
-        AlrorioSingleton<GuiManager>.I.FadeAllOut();
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(GuiALRORIO<PHud>.PT, GuiALRORIO<PSettings>.PT, GuiALRORIO<PRoundStart>.PT);
-        AlrorioSingleton<PBlack>.I.BlackSprite.color = PBlack.DarkGrey;       
+        GameStartCamPosition.I.enabled = false;
+        GuiManager.I.FadeAllOut();
+        GuiManager.I.FadeManyIn(PHud.PT, PSettings.PT, PRoundStart.PT);
+        PBlack.I.BlackSprite.color = PBlack.DarkGrey;       
 
-        AlrorioSingleton<Player>.I.ThisT.position    = new Vector3(1000,0,0);
-        AlrorioSingleton<Player>.I.Reset();
-        AlrorioSingleton<ScoreManager>.I.Reset();
-        AlrorioSingleton<CameraManager>.I.ZeroCam();
-        AlrorioSingleton<CameraManager>.I.Blur = true;
+        Player.I.ThisT.position    = new Vector3(1000,0,0);
+        Player.I.Reset();
+        ScoreManager.I.Reset();
+        CameraManager.I.ZeroCam();
+        CameraManager.I.Blur = true;
         // ShowRoundScreen runs only once this countdown coroutine finishes.
         BCManager.Begin(ref _bcRoundStart, CR_RoundStartTimer(), this, "Round Start");
     }
@@ -122,7 +122,7 @@ public class GameManager : AlrorioSingleton<GameManager>
         _startSound.pitch = 1;
         for (int i = 3; i > 0; i--)
         {
-            AlrorioSingleton<PRoundStart>.I.SetTime(i);
+            PRoundStart.I.SetTime(i);
             _startSound.Play();
             yield return new WaitForSeconds(1f);
         }
@@ -133,12 +133,12 @@ public class GameManager : AlrorioSingleton<GameManager>
 
     private void ShowRoundScreen() {
         Debug.Log("ShowRoundScreen (HUD)");
-        AlrorioSingleton<GuiManager>.I.FadeAllOut();
-        AlrorioSingleton<GuiManager>.I.FadeManyIn(GuiALRORIO<PHud>.PT, GuiALRORIO<PSettings>.PT);
-        AlrorioSingleton<Player>.I.enabled         = true;
-        AlrorioSingleton<ParkingChecker>.I.enabled = true;
-        AlrorioSingleton<PHints>.I.ShowHints       = true;
-        AlrorioSingleton<PHints>.I.ShowHintGeneral();
+        GuiManager.I.FadeAllOut();
+        GuiManager.I.FadeManyIn(PHud.PT, PSettings.PT);
+        Player.I.enabled         = true;
+        ParkingChecker.I.enabled = true;
+        PHints.I.ShowHints       = true;
+        PHints.I.ShowHintGeneral();
 
         // Zeroed and then raised through IncreaseTime so OnTimeIncrease listeners see the full
         // 60000 ms added from 0.
@@ -147,35 +147,35 @@ public class GameManager : AlrorioSingleton<GameManager>
 
         enabled = true;
 	    gameObject.layer = 1;
-	    AlrorioSingleton<PowerUpManager>.I.RunPowerUps = true;
+	    PowerUpManager.I.RunPowerUps = true;
         // Enabling GameLoop starts the clock; its OnEnable sets the time scale to 1 and shows the
         // HUD and hints.
-        AlrorioSingleton<GameLoop>.I.enabled = true;
+        GameLoop.I.enabled = true;
     }
 
 
     public void OnCollide(float magnitude) {
 	    // Damage grows with impact strength; e.g. a hit of magnitude 5 adds 300.
-	    AlrorioSingleton<ScoreManager>.I.Damages += magnitude * 60;
-        AlrorioSingleton<PHints>.I.ShowHintCollision();
+	    ScoreManager.I.Damages += magnitude * 60;
+        PHints.I.ShowHintCollision();
     }
     public void OnPark() {
         Debug.Log("OnPark");
-        GA.API.Design.NewEvent("Parked", AlrorioSingleton<Player>.I.ThisT.position);
+        GA.API.Design.NewEvent("Parked", Player.I.ThisT.position);
 	    // The park reward is 1000 minus the damage since the last park, floored at 0. For example,
 	    // 250 damage scores 750 and 1200 scores nothing. Damage then restarts from 0 for the next
 	    // park.
-	    AlrorioSingleton<ScoreManager>.I.Cnt += AlrorioSingleton<ScoreManager>.I.Damages < 1000 ? 1000 - AlrorioSingleton<ScoreManager>.I.Damages : 0;
-		AlrorioSingleton<ScoreManager>.I.Damages = 0;
-        AlrorioSingleton<PHints>.I.ShowHintParked();
-        AlrorioSingleton<VehicleSorter>.I.SortCars();
+	    ScoreManager.I.Cnt += ScoreManager.I.Damages < 1000 ? 1000 - ScoreManager.I.Damages : 0;
+		ScoreManager.I.Damages = 0;
+        PHints.I.ShowHintParked();
+        VehicleSorter.I.SortCars();
         // Flash: the overlay turns fully opaque white, then fades out over 0.3 s.
-        GuiALRORIO<PBlack>.PT.SetAlpha(1f);
-	    AlrorioSingleton<PBlack>.I.BlackSprite.color = Color.white;
-        GuiALRORIO<PBlack>.PT.FadePanelOut(0.3f);
+        PBlack.PT.SetAlpha(1f);
+	    PBlack.I.BlackSprite.color = Color.white;
+        PBlack.PT.FadePanelOut(0.3f);
         IncreaseTime(PARK_TIME_BONUS);
         _startSound.Play();
-	    AlrorioSingleton<ScoreManager>.I.ParkTimes++;
+	    ScoreManager.I.ParkTimes++;
     }
 
     public void IncreaseTime(float amount) {
@@ -195,9 +195,9 @@ public class GameManager : AlrorioSingleton<GameManager>
     private void Update() {
         // While the left button is not held, steering follows the cursor: left edge -1, centre 0,
         // right edge +1. For example, x = 480 on a 640-wide screen gives 0.5.
-        if (!Input.GetMouseButton(0) && AlrorioSingleton<Player>.I != null)
+        if (!Input.GetMouseButton(0) && Player.I != null)
         {
-            AlrorioSingleton<Player>.I.CControl.steerInput = (Input.mousePosition.x / Screen.width) * 2 - 1;
+            Player.I.CControl.steerInput = (Input.mousePosition.x / Screen.width) * 2 - 1;
         }
     }
 

@@ -9,7 +9,7 @@ public class PCarCustomization : GuiALRORIO<PCarCustomization>
     private void Start() {
         // Defaults and listeners are attached only after assets load. The defaults are set before
         // the listeners exist, so setting them triggers no OnChange.
-        AlrorioSingleton<GameManager>.I.AllAssetsLoaded += () => {
+        GameManager.I.AllAssetsLoaded += () => {
         // The default car colour is mostly red: (0.9, 0.1, 0.1).
         _rSlider.value = 0.9f;
         _gSlider.value = 0.1f;
@@ -22,15 +22,15 @@ public class PCarCustomization : GuiALRORIO<PCarCustomization>
 
     private void OnChange() {
         // The player may not exist yet; slider changes are ignored until it does.
-        if(AlrorioSingleton<Player>.I != null)
-            AlrorioSingleton<Player>.I.CarColor = new Color(_rSlider.value, _gSlider.value, _bSlider.value);
+        if(Player.I != null)
+            Player.I.CarColor = new Color(_rSlider.value, _gSlider.value, _bSlider.value);
     }
 
     private void Continue() {        
-        AlrorioSingleton<GameManager>.I.ShowRoundStartScreen();
+        GameManager.I.ShowRoundStartScreen();
     }
 
     private void Repair() {
-        AlrorioSingleton<Player>.I.Repair();
+        Player.I.Repair();
     }
 }

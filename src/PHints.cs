@@ -201,9 +201,9 @@ public class PHints : GuiALRORIO<PHints>
     /// </summary>
     private IEnumerator CR_ShowHint (string hintText) {
         _hintLabel.text = hintText;
-        GuiALRORIO<PHints>.PT.FadePanelIn(0.2f);
+        PT.FadePanelIn(0.2f);
         yield return new WaitForSeconds(3f);
-		GuiALRORIO<PHints>.PT.FadePanelOut(0.2f);
+		PT.FadePanelOut(0.2f);
         yield return new WaitForSeconds(0.5f);
     }
 

@@ -18,9 +18,9 @@ public class PHud : GuiALRORIO<PHud>
 	void Start()
 	{
 		// Registers on ScoreManager events 
-		AlrorioSingleton<ScoreManager>.I.OnDamagesChange += UpdateDamagesLabel;
-		AlrorioSingleton<ScoreManager>.I.OnScoreChange += UpdateScoreLabel;
-		AlrorioSingleton<GameManager>.I.OnTimeIncrease += UpdateTimeLabel;
+		ScoreManager.I.OnDamagesChange += UpdateDamagesLabel;
+		ScoreManager.I.OnScoreChange += UpdateScoreLabel;
+		GameManager.I.OnTimeIncrease += UpdateTimeLabel;
 		// Fills the labels before any score event fires.
 		UpdateDamagesLabel(0, 0);
 		UpdateScoreLabel(0, 0);
@@ -32,26 +32,26 @@ public class PHud : GuiALRORIO<PHud>
 	public void UpdateFlyCamSlider()
 	{
 		// The slider runs from 0 to 1, so a FlyCamTime of 5 fills it and 2.5 shows half.
-		_flyCamTimeSlider.value = AlrorioSingleton<Player>.I.FlyCamTime / 5f;
+		_flyCamTimeSlider.value = Player.I.FlyCamTime / 5f;
 	}
 
 	void Update()
 	{
 		// RoundTime is scaled by 0.001 and shown to one decimal, so 12345 shows 12.3.
-		_timerLabel.text = (AlrorioSingleton<GameManager>.I.RoundTime * 0.001f).ToString("0.0");
+		_timerLabel.text = (GameManager.I.RoundTime * 0.001f).ToString("0.0");
 	}
 
 	void UpdateDamagesLabel(float before, float added)
 	{
-		_damagesLabel.text = "$" + AlrorioSingleton<ScoreManager>.I.Damages.ToString("0.00");
+		_damagesLabel.text = "$" + ScoreManager.I.Damages.ToString("0.00");
 		// Budget left is 1000 minus damages, never below zero: damages 300 shows 700.00, damages
 		// 1250 shows 0.00.
-		_thisParkLabel.text = (1000f - AlrorioSingleton<ScoreManager>.I.Damages > 0 ? 1000f - AlrorioSingleton<ScoreManager>.I.Damages : 0).ToString("0.00");
+		_thisParkLabel.text = (1000f - ScoreManager.I.Damages > 0 ? 1000f - ScoreManager.I.Damages : 0).ToString("0.00");
 	}
 
 	void UpdateScoreLabel(float before, float added)
 	{
-		_scoreLabel.text = AlrorioSingleton<ScoreManager>.I.Cnt.ToString("0.00");
+		_scoreLabel.text = ScoreManager.I.Cnt.ToString("0.00");
 	}
 
 	void UpdateTimeLabel(float before, float added)

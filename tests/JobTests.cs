@@ -271,7 +271,7 @@ public class JobTests : Play
 	public void Panels_FadeAndGoBackToSavedGroups ()
 	{
 		Do ("wait 1");
-		PanelTween menu = GuiALRORIO<PMenu>.PT, title = GuiALRORIO<PTitle>.PT;
+		PanelTween menu = PMenu.PT, title = PTitle.PT;
 		menu.FadePanelToAlpha (0.5f);
 		Do ("wait 0.4");
 		Assert.Equal (0.5f, Alpha<PMenu> ());
@@ -285,7 +285,7 @@ public class JobTests : Play
 		PanelTween.FadeInAShitTonne (menu, title);
 		GuiManager.I.PanelsToGoBackToLater (menu, title);
 		GuiManager.I.FadeAllOut ();
-		GuiManager.I.FadeManyIn (GuiALRORIO<PTutorial>.PT);
+		GuiManager.I.FadeManyIn (PTutorial.PT);
 		Do ("wait 0.4");
 		Assert.Equal (new[] { 0f, 0f, 1f }, new[] { Alpha<PMenu> (), Alpha<PTitle> (), Alpha<PTutorial> () });
 		Assert.True (GuiManager.I.CanGoBack);
