@@ -165,7 +165,7 @@ public class GameManager : AlrorioSingleton<GameManager>
 	    // The park reward is 1000 minus the damage since the last park, floored at 0. For example,
 	    // 250 damage scores 750 and 1200 scores nothing. Damage then restarts from 0 for the next
 	    // park.
-	    ScoreManager.I.Cnt += ScoreManager.I.Damages < 1000 ? 1000 - ScoreManager.I.Damages : 0;
+	    ScoreManager.I.Score += ScoreManager.I.Damages < 1000 ? 1000 - ScoreManager.I.Damages : 0;
 		ScoreManager.I.Damages = 0;
         PHints.I.ShowHintParked();
         VehicleSorter.I.SortCars();

@@ -51,7 +51,7 @@ public class PHud : GuiALRORIO<PHud>
 
 	void UpdateScoreLabel(float before, float added)
 	{
-		_scoreLabel.text = ScoreManager.I.Cnt.ToString("0.00");
+		_scoreLabel.text = ScoreManager.I.Score.ToString("0.00");
 	}
 
 	void UpdateTimeLabel(float before, float added)

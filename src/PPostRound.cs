@@ -35,7 +35,7 @@ public class PPostRound : GuiALRORIO<PPostRound>
 			// One event per finished round, with the round's final counts as values.
 			GA.API.Design.NewEvent ("Rounds Completed", 1);
 			GA.API.Design.NewEvent ("Parked Times", ScoreManager.I.ParkTimes);
-			GA.API.Design.NewEvent ("Score", ScoreManager.I.Cnt);
+			GA.API.Design.NewEvent ("Score", ScoreManager.I.Score);
 			GA.API.Design.NewEvent ("Crash Times", ScoreManager.I.CrashTimes);
 			GA.API.Design.NewEvent ("Powerups Picked Up", ScoreManager.I.PowerupTimes);
 		#endregion
@@ -43,7 +43,7 @@ public class PPostRound : GuiALRORIO<PPostRound>
 
     private IEnumerator CR_ShowFinalScore ()
     {
-        var amount = ScoreManager.I.Cnt;
+        var amount = ScoreManager.I.Score;
         var current = 0f;
 
         // Each frame adds 2% of what remains, so the count slows as it nears the score. For a
@@ -67,7 +67,7 @@ public class PPostRound : GuiALRORIO<PPostRound>
         }
 
         // The loop stops just short of the score, so the exact value is written at the end.
-        _postGameLabel.text = ScoreManager.I.Cnt.ToString ("0.00");
+        _postGameLabel.text = ScoreManager.I.Score.ToString ("0.00");
     }
 
 	/// <summary>

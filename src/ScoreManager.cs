@@ -5,7 +5,7 @@ using System;					// Ex: Math, Random
 #region CLASS
 public class ScoreManager : AlrorioSingleton<ScoreManager>
 {
-	float _cnt;
+	float _score;
 	float _damages;
 
 	public ScoreHandle OnScoreChange;
@@ -18,16 +18,16 @@ public class ScoreManager : AlrorioSingleton<ScoreManager>
 	public int CrashTimes;
 	public int ParkTimes;
 	
-	public float Cnt
+	public float Score
 	{
-		get { return _cnt; }
+		get { return _score; }
 		// Listeners receive the old value and the difference, never the new value.
 		set
 		{
-			var before = _cnt;
-			var added = value - _cnt;
+			var before = _score;
+			var added = value - _score;
 
-			_cnt = value;
+			_score = value;
 			if (OnScoreChange != null) OnScoreChange (before, added);
 		}
 	}
@@ -51,7 +51,7 @@ public class ScoreManager : AlrorioSingleton<ScoreManager>
 	public void Reset ()
 	{
 		// Reset through the properties, so the HUD hears of it.
-		Cnt = 0;
+		Score = 0;
 		Damages = 0;
 
 		CrashTimes = 0;

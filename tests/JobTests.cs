@@ -115,7 +115,7 @@ public class JobTests : Play
 		var target = VehicleSorter.I.ParkingPositionT;
 		var time = GameManager.I.RoundTime;
 		Do ("park");
-		Assert.Equal (new[] { 700f, 0f, 1f }, new[] { ScoreManager.I.Cnt, ScoreManager.I.Damages, ScoreManager.I.ParkTimes });
+		Assert.Equal (new[] { 700f, 0f, 1f }, new[] { ScoreManager.I.Score, ScoreManager.I.Damages, ScoreManager.I.ParkTimes });
 		Assert.InRange (GameManager.I.RoundTime - time, 9960, 9990);
 		Assert.True (Alpha<PBlack> () > 0.9f);
 		Assert.Equal (Color.white, PBlack.I.BlackSprite.color);

@@ -76,7 +76,7 @@ public class RuleTests : Play
 		Assert.Equal (0, ScoreManager.I.ParkTimes);
 		PlaceOnTarget (184);
 		Assert.Equal (1, ScoreManager.I.ParkTimes);
-		Assert.Equal (0, ScoreManager.I.Cnt);
+		Assert.Equal (0, ScoreManager.I.Score);
 	}
 
 	[Fact]
@@ -116,7 +116,7 @@ public class RuleTests : Play
 		var target = VehicleSorter.I.ParkingPositionT;
 		Do ("send PPauseMenu Restart");
 		Assert.Equal (6, CarsShown ());
-		Assert.Equal (new[] { 1f, 0f }, new[] { Time.timeScale, ScoreManager.I.Cnt });
+		Assert.Equal (new[] { 1f, 0f }, new[] { Time.timeScale, ScoreManager.I.Score });
 		Assert.Equal ("3", Text ("StartTimeLabel"));
 		Assert.NotSame (target, VehicleSorter.I.ParkingPositionT);
 		Do ("wait 3.1");
