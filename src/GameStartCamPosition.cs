@@ -13,6 +13,6 @@ public class GameStartCamPosition : AlrorioSingleton<GameStartCamPosition>
     }
     private void Update() {
 	    // Orbits the player around world up at 10 degrees per second.
-	    ThisT.RotateAround(Player.I.ThisT.position, new Vector3(0,1,0), Time.deltaTime * ROT_SPEED);
+	    ThisT.RotateAround(Player.I.ThisT.position, Vector3.up, Time.deltaTime * ROT_SPEED);
 	}
 }

@@ -32,7 +32,7 @@ public class PHud : GuiALRORIO<PHud>
 	public void UpdateFlyCamSlider()
 	{
 		// The slider runs from 0 to 1, so a FlyCamTime of 5 fills it and 2.5 shows half.
-		_flyCamTimeSlider.value = Player.I.FlyCamTime / 5f;
+		_flyCamTimeSlider.value = Player.I.FlyCamTime / Player.MAX_FLY_CAM_TIME;
 	}
 
 	void Update()

@@ -128,18 +128,18 @@ public class Player : AlrorioSingleton<Player>
 		if (PuInvulnerable.Invulnerable) return;
 		#endregion
 
-		// Converts the layer number to a bit to test against layer masks. Mask 2048 is layer 11
-		// and 4096 is layer 12; hits on layer 11 cost more than hits on layer 12. A collider on
-		// both layers would count twice.
+		// Converts the layer number to a bit to test against layer masks. Hits on vehicles (layer
+		// 11) cost more than hits on map obstacles (layer 12). A collider on both layers would
+		// count twice.
 		var cLayer = 1 << c.collider.gameObject.layer;
 
-		if ((cLayer & 2048) > 0)
+		if ((cLayer & GameManager.LM_VEHICLES) > 0)
 		{
 			ScoreManager.I.CrashTimes++;
 			GameManager.I.OnCollide (c.relativeVelocity.magnitude * 2);
 		}
 		
-		if ((cLayer & 4096) > 0)
+		if ((cLayer & GameManager.LM_MAP_OBSTACLE) > 0)
 		{
 			ScoreManager.I.CrashTimes++;
 			GameManager.I.OnCollide (c.relativeVelocity.magnitude * 1.2f);
