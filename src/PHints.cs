@@ -15,7 +15,7 @@ public class PHints : GuiALRORIO<PHints>
     /// </summary>
     private const string NAME_STRING = "#N#";
     private const string PROMOTION   = "Bratalin.com";
-    private BC _bcShowAllHintAfterTime;
+    private BC _bcShowGeneralHintAfterTime;
     private BCAdvanced _bcShowHint;
 
     [SerializeField] private UILabel _hintLabel;
@@ -152,13 +152,13 @@ public class PHints : GuiALRORIO<PHints>
 			_showHints = value;
 			if (_showHints)
 			    ShowHintGeneralAfterTime();
-			else if(BCManager.BcIsRunning(_bcShowAllHintAfterTime))
-				_bcShowAllHintAfterTime.Stop();
+			else if(BCManager.BcIsRunning(_bcShowGeneralHintAfterTime))
+				_bcShowGeneralHintAfterTime.Stop();
 		}
 	}
 	private void ShowHintGeneralAfterTime () {
         // Integer Random.Range excludes the upper bound, so the wait is 1 to 7 whole seconds.
-        BCManager.Begin(ref _bcShowAllHintAfterTime, CR_ShowGeneralHintAfterWhile(Random.Range(1, 8)), this, "Show Hint");
+        BCManager.Begin(ref _bcShowGeneralHintAfterTime, CR_ShowGeneralHintAfterWhile(Random.Range(1, 8)), this, "Show Hint");
 	}
     public void ShowHintGeneral() {
         ShowHint(_hintsGeneral);
@@ -181,8 +181,8 @@ public class PHints : GuiALRORIO<PHints>
     private void ShowHint(IEnumerable<string> hintList) {
         if (!ShowHints || BCManager.BcIsRunning(_bcShowHint))
             return;
-        if (BCManager.BcIsRunning(_bcShowAllHintAfterTime))
-            _bcShowAllHintAfterTime.Stop();
+        if (BCManager.BcIsRunning(_bcShowGeneralHintAfterTime))
+            _bcShowGeneralHintAfterTime.Stop();
         BCManager.Begin(ref _bcShowHint, CR_ShowHint(GetHint(hintList)), this, ShowHintGeneralAfterTime, null, "Show Hint");
     }
 
@@ -190,8 +190,8 @@ public class PHints : GuiALRORIO<PHints>
 	/// Goes through ShowHint, so it is still dropped if hints were turned off or another hint is
 	/// showing.
 	/// </summary>
-	private IEnumerator CR_ShowGeneralHintAfterWhile(int range) {
-        yield return new WaitForSeconds(range);
+	private IEnumerator CR_ShowGeneralHintAfterWhile(int seconds) {
+        yield return new WaitForSeconds(seconds);
         ShowHintGeneral();
     }
 

@@ -229,11 +229,11 @@ public class Player : AlrorioSingleton<Player>
 		StartCoroutine (CR_Repair (0.1f));
 	}
 
-	private IEnumerator CR_Repair (float time)
+	private IEnumerator CR_Repair (float bounceSpeed)
 	{
 		#region Repair High
 		// Enables a repair bounce of 0.1 for 3 seconds, then turns it off.
-		_carDamage.bounceSpeed = time;
+		_carDamage.bounceSpeed = bounceSpeed;
 		yield return new WaitForSeconds (3);
 
 		_carDamage.bounceSpeed = 0;
